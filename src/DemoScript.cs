@@ -35,5 +35,6 @@ public class DemoScript : MonoBehaviour
     }
     public void gamePlayOnclick()
     {
+        Application.LoadLevel("GamePlay");
     }
 }
