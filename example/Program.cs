@@ -10,7 +10,7 @@ public static class Program
 {
     public const float Step = 0.02f;
 
-    static MonoBehaviour target;
+    public static MonoBehaviour target;
     static StartGame menu;
     static UIController ui;
 
@@ -115,8 +115,12 @@ public static class Program
 
     static void Fighter(string who, GameObject fighter)
     {
+        if (fighter == null) {
+            Console.WriteLine("  " + who + " none");
+            return;
+        }
         CommonCharacter c = fighter.GetComponent<CommonCharacter>();
-        Console.WriteLine("  {0} {1} x {2:0.00} y {3:0.00} hp {4} anim {5}", who, fighter.name, c.myTranform.position.x, c.myTranform.position.y, c.myHP, c.myAnim);
+        Console.WriteLine("  {0} {1} x {2:0.00} y {3:0.00} visual scale {4} hp {5} anim {6}", who, fighter.name, c.myTranform.position.x, c.myTranform.position.y, fighter.transform.GetChild(0).localScale.x, c.myHP, c.myAnim);
     }
 
     static string Shown(GameObject panel)
