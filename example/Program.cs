@@ -92,7 +92,12 @@ public static class Program
                 keys.Add(key);
             } else {
                 string[] click = token.Split(':');
-                target.GetType().GetMethod(click[0]).Invoke(target, click.Length > 1 ? new object[] { int.Parse(click[1]) } : null);
+                System.Reflection.MethodInfo button = target.GetType().GetMethod(click[0]);
+                if (button == null) {
+                    Console.WriteLine("no button " + click[0] + " on " + target.GetType().Name);
+                } else {
+                    button.Invoke(target, click.Length > 1 ? new object[] { int.Parse(click[1]) } : null);
+                }
             }
         }
         for (int i = 0; i < frames; i++) {
