@@ -111,14 +111,14 @@ public static class Program
         if (PlayerLoop.scene == "StartGame") {
             Console.WriteLine("  logo " + Shown(menu.logo) + ", character choice " + Shown(menu.selectCharacter));
         } else if (PlayerLoop.scene == "GamePlay") {
-            Fighter("player", GameObject.FindGameObjectWithTag("Player"));
-            Fighter("enemy", GameObject.FindGameObjectWithTag("Enemy"));
+            ShowFighter("player", GameObject.FindGameObjectWithTag("Player"));
+            ShowFighter("enemy", GameObject.FindGameObjectWithTag("Enemy"));
             Console.WriteLine("  bars player {0:0.00} enemy {1:0.00}, portraits player {2} enemy {3}", ui.PlayerHP.fillAmount, ui.EnemyHp.fillAmount, ui.avaPlayer.sprite.name, ui.avaEnemy.sprite.name);
             Console.WriteLine("  GameOver " + Shown(ui.GameOver) + " " + ui.GameOver.GetComponent<Animator>().state);
         }
     }
 
-    static void Fighter(string who, GameObject fighter)
+    static void ShowFighter(string who, GameObject fighter)
     {
         if (fighter == null) {
             Console.WriteLine("  " + who + " none");
