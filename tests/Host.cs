@@ -18,6 +18,38 @@ static class Host
         return (T)Program.target;
     }
 
+    // A match with fighter 0, whichever fighter an earlier test chose.
+    public static UIController Match()
+    {
+        PlayerPrefs.SetInt("Player", 0);
+        return Load<UIController>("GamePlay");
+    }
+
+    public static ActionController Player { get { return GameObject.FindGameObjectWithTag("Player").GetComponent<ActionController>(); } }
+    public static EnemyController Enemy { get { return GameObject.FindGameObjectWithTag("Enemy").GetComponent<EnemyController>(); } }
+
+    // Frames until the enemy stands within reach of the player.
+    public static void Close()
+    {
+        for (int i = 0; i < 500 && Vector2.Distance(Enemy.myTranform.position, Player.myTranform.position) >= 1.19f; i++) {
+            Program.Play("1");
+        }
+    }
+
+    // What the stand-in printed in this process while the steps ran.
+    public static string Said(Action steps)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try {
+            steps();
+        } finally {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     // The example in a process of its own, as a player starts it: what it printed for the typed lines.
     public static string Run(string scene, params string[] lines)
     {
