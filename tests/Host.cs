@@ -28,12 +28,20 @@ static class Host
     public static ActionController Player { get { return GameObject.FindGameObjectWithTag("Player").GetComponent<ActionController>(); } }
     public static EnemyController Enemy { get { return GameObject.FindGameObjectWithTag("Enemy").GetComponent<EnemyController>(); } }
 
+    public const string CoreInit = "AndroidJavaClass com.firebase.client.core.Core CallStatic init(com.unity3d.player.UnityPlayer.currentActivity)";
+
+    // Frames, at the most the given number, until done.
+    public static void Until(int most, Func<bool> done)
+    {
+        for (int i = 0; i < most && !done(); i++) {
+            Program.Play("1");
+        }
+    }
+
     // Frames until the enemy stands within reach of the player.
     public static void Close()
     {
-        for (int i = 0; i < 500 && Vector2.Distance(Enemy.myTranform.position, Player.myTranform.position) >= 1.19f; i++) {
-            Program.Play("1");
-        }
+        Until(500, () => Vector2.Distance(Enemy.myTranform.position, Player.myTranform.position) < 1.19f);
     }
 
     // What the stand-in printed in this process while the steps ran.

@@ -87,9 +87,7 @@ public class JobTests
         Program.Play("50");
         Assert.Equal(1.5f, enemy.myTranform.position.x, 3);
         foreach (float hp in new[] { 140f, 80f }) {
-            for (int i = 0; i < 2000 && Host.Player.myHP > hp; i++) {
-                Program.Play("1");
-            }
+            Host.Until(2000, () => Host.Player.myHP <= hp);
             Assert.Equal(hp, Host.Player.myHP);
             Assert.Equal(hp / 200, ui.PlayerHP.fillAmount);
             float x = enemy.myTranform.position.x;
@@ -129,9 +127,7 @@ public class JobTests
         UIController ui = Host.Match();
         ActionController player = Host.Player;
         player.myHP = 20;
-        for (int i = 0; i < 1000 && player.myHP > 0; i++) {
-            Program.Play("1");
-        }
+        Host.Until(1000, () => player.myHP <= 0);
         Assert.Equal(0f, ui.PlayerHP.fillAmount);
         Assert.Equal("Dead", player.myAnim.state);
         Assert.Equal("win1", Host.Enemy.myAnim.state);
@@ -152,7 +148,7 @@ public class JobTests
             Host.Load<DemoScript>("Demo");
             Program.Play("Escape");
         });
-        Assert.Equal(1, Host.Count(output, "AndroidJavaClass com.firebase.client.core.Core CallStatic init(com.unity3d.player.UnityPlayer.currentActivity)"));
+        Assert.Equal(1, Host.Count(output, Host.CoreInit));
         Assert.True(PlayerLoop.quit);
         Program.Play("gamePlayOnclick");
         Assert.Equal("GamePlay", PlayerLoop.scene);

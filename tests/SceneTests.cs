@@ -8,7 +8,7 @@ public class SceneTests
     public void MenuStartInitsTheCoreAndAdsOnTheFirstLoadOnly()
     {
         string output = Host.Run("StartGame", "ChonXong:0", "Escape");
-        Assert.Equal(1, Host.Count(output, "AndroidJavaClass com.firebase.client.core.Core CallStatic init(com.unity3d.player.UnityPlayer.currentActivity)"));
+        Assert.Equal(1, Host.Count(output, Host.CoreInit));
         Assert.Equal(1, Host.Count(output, "Advertisement.Initialize YOUR_UNITY_ADS_GAME_ID"));
         Assert.Equal(2, Host.Count(output, "scene StartGame"));
     }
