@@ -87,13 +87,14 @@ public class ActionController : CommonCharacter {
             _moveBack = true;
             // 3 units per second; holding A and D together sets both flags and the moves cancel.
             myTranform.Translate(Vector3.left * 3.0f * Time.deltaTime);
-        } else {
+        } else if (Input.GetKeyUp(KeyCode.A)) {
+            // Cleared on the key's release alone, so a flag set by a button stays until OnUpKey.
             _moveBack = false;
         }
         if (Input.GetKey(KeyCode.D)) {
             _moveAhead = true;
             myTranform.Translate(Vector3.right * 3.0f * Time.deltaTime);
-        } else {
+        } else if (Input.GetKeyUp(KeyCode.D)) {
             _moveAhead = false;
         }
     }
@@ -349,6 +350,8 @@ public class ActionController : CommonCharacter {
     private void OnGameOver()
     {
 
+        // Directions are cleared first, as a key or button let go while frozen is not seen.
+        UpKeyMove();
         // Setting Alive here freezes Update and takeDame for the rest of the match.
         Alive = true;
         if (myHP > 0) {

@@ -87,12 +87,13 @@ public class EnemyController : CommonCharacter
 
         if (_timeAction > _timeRate)
         {
+            skill[n] = false;
             // Integer Random.Range excludes the max, so any of the six slots 0 to 5.
             n = Random.Range(0, skill.Length);
             skill[n] = true;
             _timeAction = 0;
         }
-        // Only the latest slot is timed; its flag clears after 0.3 s.
+        // Only the latest slot is timed, as a new pick clears the one before; its flag clears after 0.3 s.
         if (skill[n])
         {
             _timeSkill += Time.deltaTime;
@@ -119,12 +120,11 @@ public class EnemyController : CommonCharacter
 
     private void moveUpdate()
     {
-        // After 3 landed hits it walks for 1.2 s toward the player's position negated (mirrored
-        // through the world origin), then resets the count.
+        // After 3 landed hits it walks for 1.2 s away from the player, then resets the count.
         if (hit >= 3) {
             _timeMove += Time.deltaTime;
             myAnim.SetBool("move", true);
-            myTranform.position = Vector3.MoveTowards(myTranform.position, -myEnemy.position, 2.0f * Time.deltaTime);
+            myTranform.position = Vector3.MoveTowards(myTranform.position, myTranform.position + (myTranform.position.x > myEnemy.position.x ? Vector3.right : Vector3.left), 2.0f * Time.deltaTime);
             if (_timeMove > 1.2f) {
                 _timeMove = 0;
                 hit = 0;

@@ -59,6 +59,9 @@ public class JobTests
         Program.Play("OnMoveRight AttackH");
         Assert.Equal(-3.44f, player.myTranform.position.x, 3);
         Assert.True(player.myAnim.GetBool("frontH"));
+        Program.Play("AttackG");
+        Assert.True(player.myAnim.GetBool("move"));
+        Assert.True(player.myAnim.GetBool("frontG"));
         Program.Play("OnMoveLeft OnUpKey AttackG");
         Assert.Equal(-3.5f, player.myTranform.position.x, 3);
         Assert.True(player.myAnim.GetBool("skillG"));
@@ -94,6 +97,21 @@ public class JobTests
             Program.Play("25");
             Assert.True(enemy.myTranform.position.x > x + 0.5f);
         }
+        // Walks off away from the player also when both stand right of the origin.
+        Host.Match();
+        Program.Play("150 D");
+        Program.Play("40");
+        Program.Play("40 A");
+        Host.Until(2000, () => Host.Player.myHP <= 140);
+        float from = Host.Enemy.myTranform.position.x;
+        Program.Play("25");
+        Assert.True(Host.Enemy.myTranform.position.x > from + 0.5f);
+        // With no delay set, each pick clears the slot picked before it.
+        Host.Match();
+        Host.Enemy.timeRate = 0;
+        Host.Close();
+        Program.Play("20");
+        Assert.True(new[] { "skillG", "skillH", "backG", "frontG", "backH", "frontH" }.Count(s => Host.Enemy.myAnim.GetBool(s)) <= 1);
     }
 
     [Fact]
