@@ -59,8 +59,8 @@ public class EnemyController : CommonCharacter
 	}
 
     private void FixedUpdate() {
-        RaycastHit2D hit = Physics2D.Raycast(_checkGround.position, Vector2.zero, 0.0f, 1 << 8);
-        if (hit.collider == null)
+        RaycastHit2D raycast = Physics2D.Raycast(_checkGround.position, Vector2.zero, 0.0f, 1 << 8);
+        if (raycast.collider == null)
         {
             _onGround = true;
         }
