@@ -55,8 +55,8 @@ public class ActionController : CommonCharacter {
 	private void Update ()
     {
 
-        // OnGameOver sets Alive to true, so input and animation updates stop once the match ends.
-        if (Alive) {
+        // OnGameOver sets IsGameOver to true, so input and animation updates stop once the match ends.
+        if (IsGameOver) {
             return;
         }
 	    ScaleUpdate();
@@ -222,7 +222,7 @@ public class ActionController : CommonCharacter {
     {
 
         // No damage while _onGround is true or after the match has ended.
-        if (_onGround || Alive) {
+        if (_onGround || IsGameOver) {
             return;
         }
 
@@ -258,7 +258,7 @@ public class ActionController : CommonCharacter {
     public void MoveLeft()
     {
 
-        if (Alive) {
+        if (IsGameOver) {
             return;
         }
         _moveBack = true;
@@ -269,7 +269,7 @@ public class ActionController : CommonCharacter {
     public void MoveRight()
     {
 
-        if (Alive) {
+        if (IsGameOver) {
             return;
         }
 
@@ -284,7 +284,7 @@ public class ActionController : CommonCharacter {
     public void UpKeyMove()
     {
 
-        if (Alive) {
+        if (IsGameOver) {
             return;
         }
 
@@ -295,7 +295,7 @@ public class ActionController : CommonCharacter {
     public void OnJump()
     {
 
-        if (Alive) {
+        if (IsGameOver) {
             return;
         }
 
@@ -306,7 +306,7 @@ public class ActionController : CommonCharacter {
     public void skillG()
     {
 
-        if (Alive) {
+        if (IsGameOver) {
             return;
         }
 
@@ -328,7 +328,7 @@ public class ActionController : CommonCharacter {
     public void skillH()
     {
 
-        if (Alive) {
+        if (IsGameOver) {
             return;
         }
 
@@ -352,8 +352,8 @@ public class ActionController : CommonCharacter {
 
         // Directions are cleared first, as a key or button let go while frozen is not seen.
         UpKeyMove();
-        // Setting Alive here freezes Update and takeDame for the rest of the match.
-        Alive = true;
+        // Setting IsGameOver here freezes Update and takeDame; only the next enemy's spawn clears it.
+        IsGameOver = true;
         if (myHP > 0) {
             myAnim.Play("win1");
         } else {

@@ -11,7 +11,7 @@ public abstract class CommonCharacter : MonoBehaviour
     private Transform _myTranform;
     private Transform _myEnemy;
     private float _myHP;
-    private bool _alive;
+    private bool _isGameOver;
 
     public Animator myAnim
     {
@@ -46,10 +46,10 @@ public abstract class CommonCharacter : MonoBehaviour
     /// <summary>
     /// Becomes true on game over; subclasses then skip updates and damage.
     /// </summary>
-    public bool Alive
+    public bool IsGameOver
     {
-        get { return _alive;}
-        set { _alive = value; }
+        get { return _isGameOver;}
+        set { _isGameOver = value; }
     }
     // Use this for initialization
     void Awake () {

@@ -41,7 +41,7 @@ public class EnemyController : CommonCharacter
 	
 	// Update is called once per frame
 	void Update () {
-		if (Alive) {
+		if (IsGameOver) {
             return;
         }
 
@@ -143,7 +143,7 @@ public class EnemyController : CommonCharacter
 
     public override void takeDame(float dame){
 
-        if (_onGround || Alive) {
+        if (_onGround || IsGameOver) {
             return;
         }
 
@@ -171,7 +171,7 @@ public class EnemyController : CommonCharacter
     private void OnGameOver()
     {
 
-        Alive = true;
+        IsGameOver = true;
         if (myHP > 0) {
             myAnim.Play("win1");
         } else {

@@ -101,8 +101,8 @@ public class UIController : MonoBehaviour
 	    {
 	        GameObject enemy =  (GameObject)Instantiate(listEnemy[n], new Vector3(3, 0, 0), Quaternion.identity);
             ActionController.Instance.myEnemy = enemy.transform;
-            // Reset per spawn so ActionController treats the new opponent as a fresh target.
-            ActionController.Instance.Alive = false;
+            // Cleared per spawn, as the last enemy's OnGameOver froze the player as well.
+            ActionController.Instance.IsGameOver = false;
             EnemyHp.fillAmount = 1;
             avaEnemy.sprite = Avatar[n];
             if (n == 1){
