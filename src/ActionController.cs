@@ -10,7 +10,7 @@ public class ActionController : CommonCharacter {
     /// <summary>
     /// Holds the first instance whose Start ran; Instance is null until then.
     /// </summary>
-    private static ActionController _action;
+    private static ActionController _instance;
 
     private bool _moveAhead;
     private bool _moveBack;
@@ -33,13 +33,13 @@ public class ActionController : CommonCharacter {
     private float timeRate = 0.3f;
 
     public static ActionController Instance {
-        get { return _action; }
+        get { return _instance; }
     }
 
     private void Start () {
 
-        if (_action == null) {
-            _action = this;
+        if (_instance == null) {
+            _instance = this;
         }
 
         // Throws if no object is tagged "Enemy", since the lookup then returns null.
