@@ -227,8 +227,7 @@ public class ActionController : CommonCharacter {
         }
 
         // Integer Random.Range excludes the max: picks onehit1 to onehit6.
-        string anim = "onehit" + Random.Range(1, 7);
-        myAnim.Play(anim);
+        myAnim.Play("onehit" + Random.Range(1, 7));
         myHP -= dame;
         this.PostEvent(EventID.OnPlayerHit, myHP);
         if (myHP <= 0) {

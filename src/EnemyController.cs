@@ -147,8 +147,7 @@ public class EnemyController : CommonCharacter
             return;
         }
 
-        string anim = "onehit" + Random.Range(1, 7);
-        myAnim.Play(anim);
+        myAnim.Play("onehit" + Random.Range(1, 7));
         myHP -= dame;
         // Unlike the player, posts no OnLose.
         this.PostEvent(EventID.OnEnemyHit, myHP);
