@@ -35,9 +35,9 @@ public class UIController : MonoBehaviour
         this.RegisterListener(EventID.OnLose, (sender, param) => ShowLose());
 
         // Index into listPlayer and Avatar; zero when no fighter has been chosen yet.
-        int x = PlayerPrefs.GetInt("Player");
-        Instantiate(listPlayer[x], new Vector3(-3.5f,0,0), Quaternion.identity);
-        avaPlayer.sprite = Avatar[x];
+        int player = PlayerPrefs.GetInt("Player");
+        Instantiate(listPlayer[player], new Vector3(-3.5f,0,0), Quaternion.identity);
+        avaPlayer.sprite = Avatar[player];
         GameObject enemy =  (GameObject)Instantiate(listEnemy[n], new Vector3(3.5f,0,0), Quaternion.identity);
         // Enemy portraits share the Avatar list with players, indexed by the enemy position n.
         avaEnemy.sprite = Avatar[n];
